@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -1129,7 +1128,7 @@ namespace GRAVITYWAR_PC
                 if (PLAYER_LEFT_LIVE)
                 {
                     spriteBatch.Draw(P1_RED, PLAYER_LEFT_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
-                    spriteBatch.Draw(P1_RED, PLAYER_LEFT_RECT_WAVE, null, new Color(255, 0, 0, PLAYER_LEFT_WAVE_ALPHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                    spriteBatch.Draw(P1_RED, PLAYER_LEFT_RECT_WAVE, null, new Color(255, 0, 0, (int)PLAYER_LEFT_WAVE_ALPHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
                     spriteBatch.DrawString(Font1, "(+)", new Vector2(PLAYER_LEFT_X - 16, PLAYER_LEFT_Y - 17), Color.Red, 0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
                 }
 
@@ -1140,7 +1139,7 @@ namespace GRAVITYWAR_PC
                 if (PLAYER_RIGHT_LIVE)
                 {
                     spriteBatch.Draw(P2_BLUE, PLAYER_RIGH_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
-                    spriteBatch.Draw(P2_BLUE, PLAYER_RIGH_RECT_WAVE, null, new Color(0, 0, 255, PLAYER_RIGHT_WAVE_ALPHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                    spriteBatch.Draw(P2_BLUE, PLAYER_RIGH_RECT_WAVE, null, new Color(0, 0, 255, (int)PLAYER_RIGHT_WAVE_ALPHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
                     spriteBatch.DrawString(Font1, "(-)", new Vector2(PLAYER_RIGH_X + -12, PLAYER_RIGH_Y + -17), Color.Blue, 0f, new Vector2(0, 0), 1f, SpriteEffects.None, 1f);
 
                 }

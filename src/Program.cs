@@ -1,0 +1,21 @@
+using System;
+
+namespace GRAVITYWAR_PC
+{
+    /// <summary>
+    /// The start: creates Game1 and runs it.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        static void Main(string[] args)
+        {
+            using (Game1 game = new Game1())
+            {
+                game.Run();
+            }
+        }
+    }
+}
