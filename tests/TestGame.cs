@@ -38,7 +38,8 @@ namespace GRAVITYWAR_PC
         {
             HELD_KEYS.Clear();
             RunOneFrame();
-            // The sizes are static, so the game's own reset puts back what an earlier test changed.
+            // The sizes and the media player are static: the game's own reset puts back the sizes an
+            // earlier test changed, and a soundtrack it left playing is stopped.
             typeof(Game1).GetMethod("PROC_RESET", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, null);
             MediaPlayer.Stop();
         }
