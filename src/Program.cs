@@ -1,5 +1,3 @@
-using System;
-
 namespace GRAVITYWAR_PC
 {
     /// <summary>

@@ -196,6 +196,18 @@ namespace GRAVITYWAR_PC
             }
         }
 
+        /// <summary>
+        /// The loser is dead, the round is over, the winner sound is asked for and the winner's
+        /// image fills the centre of the screen.
+        /// </summary>
+        static void AssertWon(TestGame game, string loserLive, Color image)
+        {
+            Assert.False(game.Get<bool>(loserLive));
+            Assert.False(game.Get<bool>("GAME_IS_RUN"));
+            Assert.True(game.Get<bool>("SOUND_WINNER_PLAY_Begin"));
+            Assert.Equal(image, Pixel(game.Screen(), 960, 540));
+        }
+
         [Fact]
         public void Win_ABodyDrainedOrShrunkToDeathEndsTheRoundOnTheWinnersImage()
         {
@@ -205,11 +217,8 @@ namespace GRAVITYWAR_PC
                 game.Set("PLAYER_LEFT_DIM", 150);
                 game.Set("PLAYER_RIGHT_DIM", 0);
                 game.Step(1);
-                Assert.False(game.Get<bool>("PLAYER_RIGHT_LIVE"));
-                Assert.False(game.Get<bool>("GAME_IS_RUN"));
-                Assert.True(game.Get<bool>("SOUND_WINNER_PLAY_Begin"));
                 // RED_WINS fills the centre of the screen.
-                Assert.Equal(new Color(0xB0, 0x18, 0x18), Pixel(game.Screen(), 960, 540));
+                AssertWon(game, "PLAYER_RIGHT_LIVE", new Color(0xB0, 0x18, 0x18));
             }
             using (TestGame game = Round())
             {
@@ -217,10 +226,7 @@ namespace GRAVITYWAR_PC
                 game.Set("ANTIMATERIA_Y", game.Get<int>("PLAYER_LEFT_Y"));
                 game.Set("PLAYER_LEFT_DIM", 0);
                 game.Step(1);
-                Assert.False(game.Get<bool>("PLAYER_LEFT_LIVE"));
-                Assert.False(game.Get<bool>("GAME_IS_RUN"));
-                Assert.True(game.Get<bool>("SOUND_WINNER_PLAY_Begin"));
-                Assert.Equal(new Color(0x18, 0x30, 0xB0), Pixel(game.Screen(), 960, 540));
+                AssertWon(game, "PLAYER_LEFT_LIVE", new Color(0x18, 0x30, 0xB0));
             }
         }
 
