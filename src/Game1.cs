@@ -306,7 +306,7 @@ namespace GRAVITYWAR_PC
                     else
                     {
                         // The mute flags only block new effect requests and the music start of a
-                        // new round. An effect already started is not cut off.
+                        // new round or a reset. An effect already started is not cut off.
                         Is_Effect_Volumen_Mute = true;
                         Is_Music_Volumen_Mute = true;
                         MediaPlayer.Pause();
@@ -397,9 +397,8 @@ namespace GRAVITYWAR_PC
                 //************************************
                 if (Keyboard.GetState().IsKeyDown(Keys.Q)) { ReSize -= 1; }
                 if (Keyboard.GetState().IsKeyDown(Keys.E)) { ReSize += 1; }
-                // CentroY shifts the credits image on the title screen, while CentroX and ReSize
-                // only feed the X readout. W, A, S and D also steer the left body, so these values
-                // change during play.
+                // CentroX, CentroY and ReSize only feed the X readout. W, A, S and D also steer the
+                // left body, so these values change during play.
                 if (Keyboard.GetState().IsKeyDown(Keys.W)) { CentroY -= 1; }
                 if (Keyboard.GetState().IsKeyDown(Keys.S)) { CentroY += 1; }
                 if (Keyboard.GetState().IsKeyDown(Keys.A)) { CentroX -= 1; }
@@ -952,12 +951,13 @@ namespace GRAVITYWAR_PC
         /// <summary>
         /// Restores sizes, positions, both stars and both live flags. GAME_IS_RUN, pause, speeds,
         /// headings and the pull speed are kept. A reset during a round therefore continues that
-        /// round, and the bodies may still be moving. Resume undoes the Pause from a win or from M,
-        /// but the mute flags are left unchanged.
+        /// round, and the bodies may still be moving. Unless muted, Resume undoes the Pause from a
+        /// win.
         /// </summary>
         private void PROC_RESET()
         {
-            MediaPlayer.Resume();
+            if (!Is_Music_Volumen_Mute)
+                MediaPlayer.Resume();
             PLAYERS_DIM_TOPE = 600;
             PLAYER_LEFT_DIM = 100;
             PLAYER_LEFT_WAVE_DIM = 100;
@@ -1135,7 +1135,7 @@ namespace GRAVITYWAR_PC
                 //NEUTRON:
                 spriteBatch.Draw(NEUTRON, NEUTRON_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), STAR_ANGLE, new Vector2(STAR_TO_TURN + Game1.NEUTRON_DIM / 2, STAR_TO_TURN + Game1.NEUTRON_DIM / 2), SpriteEffects.None, 0);
                 //ANTIMATERIA:
-                spriteBatch.Draw(ANTIMATERIA, ANTIMATERIA_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), -STAR_ANGLE, new Vector2(STAR_TO_TURN + Game1.NEUTRON_DIM / 2, STAR_TO_TURN + Game1.NEUTRON_DIM / 2), SpriteEffects.None, 0);
+                spriteBatch.Draw(ANTIMATERIA, ANTIMATERIA_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), -STAR_ANGLE, new Vector2(STAR_TO_TURN + Game1.ANTIMATERIA_DIM / 2, STAR_TO_TURN + Game1.ANTIMATERIA_DIM / 2), SpriteEffects.None, 0);
                 if (PLAYER_RIGHT_LIVE)
                 {
                     spriteBatch.Draw(P2_BLUE, PLAYER_RIGH_RECT_DRAW, null, new Color(INDY_APLHA, INDY_APLHA, INDY_APLHA, INDY_APLHA), 0, new Vector2(0, 0), SpriteEffects.None, 0);
@@ -1219,7 +1219,7 @@ namespace GRAVITYWAR_PC
                     else
                         PRESS_START = true;
 
-                    spriteBatch.Draw(CREDITS, new Rectangle(10, CentroY + 210, CREDITS.Width, CREDITS.Height), null, Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
+                    spriteBatch.Draw(CREDITS, new Rectangle(10, 210, CREDITS.Width, CREDITS.Height), null, Color.White, 0, new Vector2(0, 0), SpriteEffects.None, 0);
                 }
                 else
                 {
