@@ -200,7 +200,7 @@ namespace GRAVITYWAR_PC
             MediaPlayer.IsRepeating = true;
             // By now Initialize has set the volume to 0.5. IsRepeating loops the soundtrack once
             // it has been started.
-            MediaPlayer.Volume = SOUND_TRACK_GGJ17_Volume; ; // 0.0f a 1.0f
+            MediaPlayer.Volume = SOUND_TRACK_GGJ17_Volume; // 0.0f a 1.0f
             Font1 = Content.Load<SpriteFont>("SpriteFont1");
             TITLE = Content.Load<SpriteFont>("TITLE");
             SUBTITLE = Content.Load<SpriteFont>("SUBTITLE");
